@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class PlayerTaskSelector : MonoBehaviour
+{
+    [SerializeField] private Camera playerCamera;
+
+    private TaskObject currentTask;
+
+    /// <summary>
+    /// Hover highlight: only one task is enlarged at a time and it is shrunk before another is
+    /// chosen.
+    /// </summary>
+    private void FixedUpdate() {
+        if (Physics.Raycast(playerCamera.ScreenPointToRay(Input.mousePosition), out var hit)) {
+            if (hit.transform.GetComponent<TaskObject>() != null) {
+                if(hit.transform.GetComponent<TaskObject>() != currentTask) {
+                    if (currentTask != null) {
+                        currentTask.DecreaseSize();
+                    }
+
+                    // A non-interactable task under the cursor still shrinks the previous one but
+                    // currentTask is left unchanged.
+                    if (hit.transform.GetComponent<TaskObject>().IsInteractable) {
+                        currentTask = hit.transform.GetComponent<TaskObject>();
+                        currentTask.IncreaseSize();
+                    }
+                }
+            } else {
+                if (currentTask != null) {
+                    currentTask.DecreaseSize();
+                    currentTask = null;
+                }
+            }
+        } else {
+            if (currentTask != null) {
+                currentTask.DecreaseSize();
+                currentTask = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Clicks are read in Update because GetKeyDown can be missed in FixedUpdate.
+    /// </summary>
+    private void Update() {
+        if(Input.GetKeyDown(KeyCode.Mouse0) && currentTask != null) {
+            currentTask.OpenCanvas();
+        }
+    }
+}
