@@ -74,9 +74,9 @@ public class ContenderManager : MonoBehaviour
     }
 
     private string PullFirstName() {
-        // Reads the files written by ContentDownloader on every call; only the f_ first-name list
-        // is used.
-        string[] firstnames = File.ReadAllLines(Application.persistentDataPath + "/f_firstnames.txt");
+        // Reads the files written by ContentDownloader on every call; the women's or the men's
+        // list is drawn at random.
+        string[] firstnames = File.ReadAllLines(Application.persistentDataPath + (Random.Range(0, 2) == 0 ? "/f_firstnames.txt" : "/m_firstnames.txt"));
         return firstnames[Random.Range(0, firstnames.Length)];
     }
     

@@ -30,8 +30,9 @@ public class DifficultyManager : MonoBehaviour{
 		currentIndex++;
 
 		// The delay comes from the row after the one just applied, e.g. after row 0 the wait is
-		// 400 s before row 1. Reaching the last row leaves currentIndex past the end, so this
-		// lookup then throws and the chain stops.
-		Invoke("IncreaseDifficulty", scores[currentIndex].Item1);
+		// 400 s before row 1. After the last row no step follows, so it stays in force.
+		if (currentIndex < scores.Length) {
+			Invoke("IncreaseDifficulty", scores[currentIndex].Item1);
+		}
 	}
 }

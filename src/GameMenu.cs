@@ -51,6 +51,7 @@ public class GameMenu : MonoBehaviour
     public void ToggleShop() {
         interviewObject.SetActive(false);
         taskforceObject.SetActive(false);
+        taskforceManager.ToggleTaskForces();
         shopObject.SetActive(!shopObject.activeSelf);
         playerTaskSelector.enabled = !shopObject.activeSelf;
     }
@@ -58,6 +59,7 @@ public class GameMenu : MonoBehaviour
     public void ToggleInterview() {
         interviewObject.SetActive(!interviewObject.activeSelf);
         taskforceObject.SetActive(false);
+        taskforceManager.ToggleTaskForces();
         shopObject.SetActive(false);
         // Opening or closing the interview panel clears the new-applicant notice.
         messageWarning.SetActive(false);
@@ -85,12 +87,9 @@ public class GameMenu : MonoBehaviour
                 starObjects[i].SetActive(true);
             }
 
-            // No else branch: the button keeps whatever state the last Ask left it in when the
-            // applicant has already used the question.
-            if (data.hasQuestion) {
-                questionButton.interactable = true;
-                questionButton.transform.GetChild(0).GetComponent<TMP_Text>().text = "Kérdés (1)";
-            }
+            // A spent question shows the button disabled, whichever CV was opened before.
+            questionButton.interactable = data.hasQuestion;
+            questionButton.transform.GetChild(0).GetComponent<TMP_Text>().text = data.hasQuestion ? "Kérdés (1)" : "Kérdés (0)";
         } else {
             // Closing the CV also resets the question panel so the next applicant starts fresh.
             interviewManager.CloseQuestion();

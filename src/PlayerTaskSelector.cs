@@ -16,10 +16,11 @@ public class PlayerTaskSelector : MonoBehaviour
                 if(hit.transform.GetComponent<TaskObject>() != currentTask) {
                     if (currentTask != null) {
                         currentTask.DecreaseSize();
+                        currentTask = null;
                     }
 
-                    // A non-interactable task under the cursor still shrinks the previous one but
-                    // currentTask is left unchanged.
+                    // A non-interactable task under the cursor shrinks the previous one and leaves
+                    // nothing selected.
                     if (hit.transform.GetComponent<TaskObject>().IsInteractable) {
                         currentTask = hit.transform.GetComponent<TaskObject>();
                         currentTask.IncreaseSize();

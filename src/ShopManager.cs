@@ -59,11 +59,10 @@ public class ShopManager : MonoBehaviour{
 
 	public void BuyMarketing() {
 		if(player.Money >= marketingPrice) {
-			player.Money -= marketingPrice;
-
-			// Cuts maxProgress by 10 while it stays above 10; at 10 or below the money is still
-			// taken and the button is disabled.
+			// Cuts maxProgress by 10 while it stays above 10; at 10 or below no money is taken
+			// and the button is disabled.
 			if(taskManager.maxProgress > 10) {
+				player.Money -= marketingPrice;
 				taskManager.maxProgress -= 10;
 				MarketingPrice =(int)( marketingPrice * 1.5f);
 			} else {

@@ -1,0 +1,24 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : Play
+{
+    [Fact]
+    public void Job1_StartupDownloadsTheWordListsThenOpensTheMainMenu() {
+        foreach (string name in new[] { "f_firstnames.txt", "m_firstnames.txt", "lastnames.txt", "domains.txt" }) {
+            Assert.Equal(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "content", name)), File.ReadAllText(Path.Combine(Application.persistentDataPath, name)));
+        }
+        Assert.Equal("Main Menu", Engine.sceneName);
+    }
+
+    [Fact]
+    public void Job2_PlayOpensTheGameAndQuitEndsTheProgram() {
+        bool quit = false;
+        Application.quitting += () => quit = true;
+        Do("click MainMenu/Quit");
+        Assert.True(quit);
+        Do("click MainMenu/Play");
+        Assert.Equal("Game", Engine.sceneName);
+    }
+}
