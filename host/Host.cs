@@ -39,7 +39,7 @@ public static class Host
         Engine.Run(() => {
             switch (words[0]) {
                 case "wait":
-                    for (float time = float.Parse(words[1], CultureInfo.InvariantCulture); time > 0; time -= Time.deltaTime) {
+                    for (int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) / Time.deltaTime); frames > 0; frames--) {
                         Engine.Frame();
                     }
                     return;
@@ -128,8 +128,12 @@ public static class Host
         if (item.GetComponent<Outline>() is Outline outline && outline.enabled) what += " outlined";
         if (item.GetComponent<AudioSource>() is AudioSource audio) what += " sound, volume " + audio.volume;
         if (item.GetComponent<NavMeshAgent>() != null) what += " car at " + item.transform.position;
-        if (what != "" && !item.transform.localScale.Equals(Vector3.one)) what += " scale " + item.transform.localScale.x;
-        if (what != "" && ((RectTransform)item.transform).anchoredPosition is Vector2 at && (at.x != 0 || at.y != 0)) what += " at " + at;
+        if (what == "") {
+            return what;
+        }
+        Vector2 at = ((RectTransform)item.transform).anchoredPosition;
+        if (!item.transform.localScale.Equals(Vector3.one)) what += " scale " + item.transform.localScale.x;
+        if (at.x != 0 || at.y != 0) what += " at " + at;
         return what;
     }
 }

@@ -69,9 +69,10 @@ public static class Scenes
         AddButton("Decline", cv, contenderManager.Decline);
         AddButton("Close", cv, gameMenu.ToggleCV);
         GameObject question = Make("QuestionPanel", cv, false);
-        Set(interviewManager, "questionObject", question, "questionInput", Add<TMP_InputField>(Make("Input", question)), "answerText", AddText("Answer", question),
+        TMP_Text answer = AddText("Answer", question);
+        answer.gameObject.SetActive(false);
+        Set(interviewManager, "questionObject", question, "questionInput", Add<TMP_InputField>(Make("Input", question)), "answerText", answer,
             "questionButton", questionButton, "contenderManager", contenderManager);
-        question.transform.Find("Answer").gameObject.SetActive(false);
         AddButton("Ask", question, interviewManager.Ask);
         AddButton("Close", question, interviewManager.CloseQuestion);
 
@@ -119,17 +120,19 @@ public static class Scenes
         GameObject spot = Make(name, parent);
         var outline = Add<Outline>(spot);
         outline.enabled = false;
+        GameObject taskCanvas = Make("TaskCanvas", spot, false);
+        GameObject finishCanvas = Make("FinishCanvas", spot, false);
         T task = Add<T>(spot, "player", player, "taskforceManager", taskforceManager, "outline", outline, "increasedSize", 1.5f, "taskMark", AddImage("Marker", spot, false).transform,
-            "progressSlider", Add<Slider>(Make("Progress", spot, false)), "taskCanvas", Make("TaskCanvas", spot, false), "finishCanvas", Make("FinishCanvas", spot, false));
+            "progressSlider", Add<Slider>(Make("Progress", spot, false)), "taskCanvas", taskCanvas, "finishCanvas", finishCanvas);
 
-        GameObject background = Make("Background", spot.transform.Find("TaskCanvas").gameObject);
+        GameObject background = Make("Background", taskCanvas);
         AddText("Title", background);
         AddText("Description", background);
         AddButton("Choose taskforce", background, task.ChangeTaskforce, "Choose taskforce");
         AddButton("Launch", background, task.Launch);
         AddButton("Close", background, task.CloseCanvas);
 
-        GameObject finish = Make("Background", spot.transform.Find("FinishCanvas").gameObject);
+        GameObject finish = Make("Background", finishCanvas);
         AddText("Description", finish);
         AddButton("Claim", finish, task.ClaimRewards);
         return task;
@@ -137,8 +140,9 @@ public static class Scenes
 
     private static void Team(string name, GameObject parent, TaskforceManager taskforceManager) {
         GameObject team = Make(name, parent);
-        var card = Add<TaskForceCard>(team, "taskforceManager", taskforceManager, "taskforceNameInput", Add<TMP_InputField>(Make("Name", team)), "workingImage", AddImage("Working", team, false).gameObject);
-        team.transform.Find("Name").GetComponent<TMP_InputField>().onEndEdit = text => card.ChangeTaskforceName();
+        var input = Add<TMP_InputField>(Make("Name", team));
+        var card = Add<TaskForceCard>(team, "taskforceManager", taskforceManager, "taskforceNameInput", input, "workingImage", AddImage("Working", team, false).gameObject);
+        input.onEndEdit = text => card.ChangeTaskforceName();
         Add<EmployeeCardPlaceholder>(Make("Placeholder", team), "taskforceCard", card);
     }
 
