@@ -32,6 +32,7 @@ public static class Host
 
     public static void Execute(string line) {
         string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        string path = line.Substring(line.IndexOf(' ') + 1);
         if (words.Length == 0 || words[0].StartsWith("#")) {
             return;
         }
@@ -47,10 +48,10 @@ public static class Host
                     Show(Engine.roots, "");
                     return;
                 case "click":
-                    Click(line.Substring(line.IndexOf(' ') + 1));
+                    Click(path);
                     break;
                 case "point":
-                    Engine.pointed = words.Length > 1 ? Find(line.Substring(line.IndexOf(' ') + 1)) : null;
+                    Engine.pointed = words.Length > 1 ? Find(path) : null;
                     break;
                 case "press":
                     Engine.pressed = Enum.Parse<KeyCode>(words[1]);

@@ -142,14 +142,16 @@ namespace UnityEngine {
         }
 
         private static void EndFrame() {
-            foreach (GameObject gameObject in destroyed) {
-                gameObject.transform.SetParent(null);
-                roots.Remove(gameObject.transform);
+            if (destroyed.Count > 0) {
+                foreach (GameObject gameObject in destroyed) {
+                    gameObject.transform.SetParent(null);
+                    roots.Remove(gameObject.transform);
+                }
+                destroyed.Clear();
+                behaviours.RemoveAll(b => !roots.Contains(Root(b.transform)));
+                invokes.RemoveAll(i => !behaviours.Contains(i.behaviour));
+                coroutines.RemoveAll(c => !behaviours.Contains(c.behaviour));
             }
-            destroyed.Clear();
-            behaviours.RemoveAll(b => !roots.Contains(Root(b.transform)));
-            invokes.RemoveAll(i => !behaviours.Contains(i.behaviour));
-            coroutines.RemoveAll(c => !behaviours.Contains(c.behaviour));
             if (nextScene != null) {
                 string name = nextScene;
                 nextScene = null;
