@@ -41,10 +41,11 @@ public class PlayerTaskSelector : MonoBehaviour
     }
 
     /// <summary>
-    /// Clicks are read in Update because GetKeyDown can be missed in FixedUpdate.
+    /// Clicks are read in Update because GetKeyDown can be missed in FixedUpdate. A task that stops
+    /// being interactable while under the cursor stays selected but opens no canvas.
     /// </summary>
     private void Update() {
-        if(Input.GetKeyDown(KeyCode.Mouse0) && currentTask != null) {
+        if(Input.GetKeyDown(KeyCode.Mouse0) && currentTask != null && currentTask.IsInteractable) {
             currentTask.OpenCanvas();
         }
     }

@@ -25,7 +25,7 @@ public class TaskManager : MonoBehaviour
             attempts--;
         } while (tasks[index].IsActive && attempts > 0); 
 
-        if (attempts > 0) {
+        if (!tasks[index].IsActive) {
             tasks[index].Activate();
             audio.Play();
         }

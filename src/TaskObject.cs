@@ -299,7 +299,7 @@ public class TaskObject : MonoBehaviour
 
         isFinished = false;
 
-        // Die can run before any team was chosen, in which case there is no team to free.
+        // Die clears the chosen team first, so a timeout frees no team.
         if (currentIndex != -1)
         {
             TaskForceData selectedTaskForce = taskforceManager.taskForces[currentIndex];
@@ -325,8 +325,10 @@ public class TaskObject : MonoBehaviour
         player.Money -= UnityEngine.Random.Range(currentTask.minReward, currentTask.maxReward) / 2;
         taskMark.gameObject.SetActive(false);
 
-        // Cleared before ClaimRewards so the timeout pays nothing.
+        // Cleared before ClaimRewards so the timeout pays nothing and frees no team: a team picked
+        // here but never launched may be working on another task.
         reward = 0;
+        currentIndex = -1;
 
         ClaimRewards();
     }

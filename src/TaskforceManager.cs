@@ -99,7 +99,7 @@ public class TaskforceManager : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Alpha1))
+        if (Input.GetKeyDown(KeyCode.Alpha1) && taskForces.Count > 0)
         {
             foreach (ContenderData contender in taskForces[0].employees)
             {

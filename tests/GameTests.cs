@@ -214,6 +214,8 @@ public class GameTests : Play
         Do("click Tasks/" + spot + "/TaskCanvas/Background/Launch");
         Assert.True(At("Tasks/" + spot + "/Progress").activeSelf);
         Assert.True(At("GameMenu/Taskforces/Team0/Working").activeSelf);
+        Do("press Mouse0");
+        Assert.False(At("Tasks/" + spot + "/TaskCanvas").activeSelf);
 
         Do("wait 20.1", "press Mouse0");
         string result = Text("Tasks/" + spot + "/FinishCanvas/Background/Description");
@@ -407,6 +409,12 @@ public class GameTests : Play
         Do("wait 61");
         Assert.True(factory.IsActive);
         Assert.Equal(money, Player.Money);
+
+        // The Office refuses the team busy at the Factory, and its timeout leaves that team busy.
+        Get<TaskObject>("Tasks/Office").Activate();
+        Launch("Office");
+        Do("wait 61");
+        Assert.True(Taskforces.taskForces[0].isWorking);
     }
 
     [Fact]

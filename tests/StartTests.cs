@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.Networking;
 using Xunit;
 
 public class StartTests : Play
@@ -10,6 +11,14 @@ public class StartTests : Play
             Assert.Equal(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "content", name)), File.ReadAllText(Path.Combine(Application.persistentDataPath, name)));
         }
         Assert.Equal("Main Menu", Engine.sceneName);
+
+        // A start whose downloads fail keeps the lists of the earlier start.
+        string folder = UnityWebRequest.contentFolder;
+        UnityWebRequest.contentFolder = Path.Combine(Application.persistentDataPath, "offline");
+        Engine.Load("Startup");
+        Do("wait 0.2");
+        UnityWebRequest.contentFolder = folder;
+        Assert.Equal(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "content", "domains.txt")), File.ReadAllText(Path.Combine(Application.persistentDataPath, "domains.txt")));
     }
 
     [Fact]

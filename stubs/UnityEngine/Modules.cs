@@ -97,12 +97,15 @@ namespace UnityEngine.Networking {
     /// <summary>
     /// Stands in for the content server: a request is answered from the file named at the end of
     /// its URL in contentFolder (the setting CONTENT_FOLDER, else content/ beside the program); a
-    /// missing file gives an empty body, as a failed request does.
+    /// missing file fails as a request without network does, with an empty body.
     /// </summary>
     public class UnityWebRequest : IDisposable {
+        public enum Result { InProgress, Success, ConnectionError }
+
         public static string contentFolder = Environment.GetEnvironmentVariable("CONTENT_FOLDER") ?? Path.Combine(AppContext.BaseDirectory, "content");
 
         public readonly DownloadHandler downloadHandler = new DownloadHandler();
+        public Result result { get; private set; }
         private string url;
 
         public static UnityWebRequest Get(string uri) {
@@ -112,6 +115,7 @@ namespace UnityEngine.Networking {
         public AsyncOperation SendWebRequest() {
             string file = Path.Combine(contentFolder, Path.GetFileName(new Uri(url).AbsolutePath));
             downloadHandler.text = File.Exists(file) ? File.ReadAllText(file) : "";
+            result = File.Exists(file) ? Result.Success : Result.ConnectionError;
             return new AsyncOperation();
         }
 
