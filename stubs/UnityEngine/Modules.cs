@@ -114,8 +114,9 @@ namespace UnityEngine.Networking {
 
         public AsyncOperation SendWebRequest() {
             string file = Path.Combine(contentFolder, Path.GetFileName(new Uri(url).AbsolutePath));
-            downloadHandler.text = File.Exists(file) ? File.ReadAllText(file) : "";
-            result = File.Exists(file) ? Result.Success : Result.ConnectionError;
+            bool found = File.Exists(file);
+            downloadHandler.text = found ? File.ReadAllText(file) : "";
+            result = found ? Result.Success : Result.ConnectionError;
             return new AsyncOperation();
         }
 
