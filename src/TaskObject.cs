@@ -41,7 +41,7 @@ public class TaskObject : MonoBehaviour
     [Header("Colors")]
     [SerializeField] private Color normalColor = Color.white;
     [SerializeField] private Color progressColor = new Color(0.17f, 0.64f, 1f);
-    [SerializeField] private Color finishedColor = new Color(0f, 1f, 0f);
+    [SerializeField] private Color finishedColor = Color.green;
 
     [Space]
     [Header("References")]
@@ -52,7 +52,7 @@ public class TaskObject : MonoBehaviour
     [SerializeField] private GameObject taskCanvas;
     private TMP_Text taskCanvasTitleText;
     private TMP_Text taskCanvasDescriptionText;
-    private TMP_Text taskforceName;
+    private TMP_Text taskforceNameText;
     int currentIndex = -1;
 
     [SerializeField] private GameObject finishCanvas;
@@ -86,7 +86,7 @@ public class TaskObject : MonoBehaviour
         // "Title", "Description" or "Choose taskforce" breaks them.
         taskCanvasTitleText = taskCanvas.transform.Find("Background").Find("Title").GetComponent<TMP_Text>();
         taskCanvasDescriptionText = taskCanvas.transform.Find("Background").Find("Description").GetComponent<TMP_Text>();
-        taskforceName = taskCanvas.transform.Find("Background").Find("Choose taskforce").GetChild(0).GetComponent<TMP_Text>();
+        taskforceNameText = taskCanvas.transform.Find("Background").Find("Choose taskforce").GetChild(0).GetComponent<TMP_Text>();
         finishCanvasDescription = finishCanvas.transform.Find("Background").Find("Description").GetComponent<TMP_Text>();
     }
 
@@ -130,7 +130,7 @@ public class TaskObject : MonoBehaviour
     }
     public void DecreaseSize()
     {
-        taskMark.localScale = new Vector3(1f, 1f, 1f);
+        taskMark.localScale = Vector3.one;
     }
 
     public void OpenCanvas()
@@ -168,12 +168,12 @@ public class TaskObject : MonoBehaviour
         if (currentIndex < taskforceManager.taskForces.Count - 1)
         {
             currentIndex++;
-            taskforceName.text = taskforceManager.taskForces[currentIndex].taskforceName;
+            taskforceNameText.text = taskforceManager.taskForces[currentIndex].taskforceName;
         }
         else
         {
             currentIndex = 0;
-            taskforceName.text = taskforceManager.taskForces[currentIndex].taskforceName;
+            taskforceNameText.text = taskforceManager.taskForces[currentIndex].taskforceName;
         }
     }
     public void Launch()
@@ -225,7 +225,7 @@ public class TaskObject : MonoBehaviour
 
         var rewards = GenerateRewards();
 
-        finishCanvas.transform.Find("Background").Find("Description").GetComponent<TMP_Text>().text = rewards.Item1;
+        finishCanvasDescription.text = rewards.Item1;
         reward = rewards.Item2;
     }
     /// <summary>
@@ -312,7 +312,7 @@ public class TaskObject : MonoBehaviour
         reward = 0;
 
         currentIndex = -1;
-        taskforceName.text = "Choose taskforce";
+        taskforceNameText.text = "Choose taskforce";
     }
     /// <summary>
     /// Runs after timeToDie if the task was never launched, and charges half of a random reward

@@ -65,6 +65,7 @@ namespace UnityEngine {
         }
 
         public static Color white => new Color(1, 1, 1);
+        public static Color green => new Color(0, 1, 0);
     }
 
     public static class Random {
