@@ -62,7 +62,7 @@ public class ContenderManager : MonoBehaviour
         string firstname = PullFirstName();
         string lastname = PullLastName();
         string email = GenerateEmail(firstname, lastname);
-        string[] strenghts = GenerateStrengths();
+        string[] strengths = GenerateStrengths();
         string[] weaknesses = GenerateWeaknesses();
         // Integer range, so 1 to 5 stars.
         int stars = Random.Range(1, 6);
@@ -70,7 +70,7 @@ public class ContenderManager : MonoBehaviour
         int price = Random.Range(100000, 400000);
         string avatarID = GenerateAvatarID();
 
-        return new ContenderData(firstname, lastname, email, strenghts, weaknesses, stars, avatarID, price);
+        return new ContenderData(firstname, lastname, email, strengths, weaknesses, stars, avatarID, price);
     }
 
     private string PullFirstName() {
@@ -109,9 +109,9 @@ public class ContenderManager : MonoBehaviour
 
         // Three draws with duplicates dropped, so an applicant gets 1 to 3 distinct strengths.
         for (int i = 0; i < 3; i++) {
-            string temp = registeredStrengths[Random.Range(0, registeredStrengths.Length)];
-            if (!strengths.Contains(temp)) {
-                strengths.Add(temp);
+            string strength = registeredStrengths[Random.Range(0, registeredStrengths.Length)];
+            if (!strengths.Contains(strength)) {
+                strengths.Add(strength);
             }
         }
 
@@ -122,9 +122,9 @@ public class ContenderManager : MonoBehaviour
         List<string> weaknesses = new List<string>();
 
         for (int i = 0; i < 3; i++) {
-            string temp = registeredWeaknesses[Random.Range(0, registeredWeaknesses.Length)];
-            if(!weaknesses.Contains(temp)) {
-                weaknesses.Add(temp);
+            string weakness = registeredWeaknesses[Random.Range(0, registeredWeaknesses.Length)];
+            if(!weaknesses.Contains(weakness)) {
+                weaknesses.Add(weakness);
             }
         }
 
@@ -170,20 +170,20 @@ public class ContenderManager : MonoBehaviour
     }
 
     public void RemoveContender(Contender activeContender) {
-        bool temp = false;
+        bool removed = false;
 
         // Rows after the removed one move up 100 units and lose one from id to close the gap.
         foreach (Transform transform in contenderContent) {
             Contender contender = transform.GetComponent<Contender>();
 
-            if(temp) {
+            if(removed) {
                 contender.id--;
                 contender.GetComponent<RectTransform>().anchoredPosition += new Vector2(0, 100);
             } else if (contender == activeContender) {
                 // Destroy is deferred to the end of the frame, so the loop can keep iterating the
                 // children.
                 Destroy(contender.gameObject);
-                temp = true;
+                removed = true;
             }
         }
     }
