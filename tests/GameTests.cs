@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of the Game scene, then the rules that the jobs rest on, by part.
+/// What the Game scene does, one test each, then the rules that it rests on, by part.
 /// </summary>
 public class GameTests : Play
 {
@@ -96,7 +96,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job3_ApplicantsArriveWithGeneratedData() {
+    public void ApplicantsArriveWithGeneratedData() {
         WriteNames("Szűcs", "Éva", "Ödön");
         Do("wait 1.9");
         Assert.Equal(0, Rows.childCount);
@@ -121,7 +121,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job4_InterviewPanelShowsTheCv() {
+    public void InterviewPanelShowsTheCv() {
         OpenCv(0);
         Assert.False(At("GameMenu/Notice").activeSelf);
         ContenderData data = Row(0);
@@ -138,7 +138,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job5_OneQuestionPerApplicant() {
+    public void OneQuestionPerApplicant() {
         OpenCv(0);
         Ask("Szeretsz dolgozni?");
         Assert.Contains(Text(Cv + "QuestionPanel/Answer"), answers);
@@ -151,7 +151,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job6_AcceptHiresAndDeclineRemoves() {
+    public void AcceptHiresAndDeclineRemoves() {
         AwaitApplicants(2);
         OpenCv(0);
         ContenderData hired = Row(0);
@@ -169,7 +169,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job7_TeamsAreFormedByDragAndDrop() {
+    public void TeamsAreFormedByDragAndDrop() {
         Hire(2);
         Do("click GameMenu/TaskforcesButton");
         Assert.Equal(new[] { new Vector2(-190, -150), new Vector2(0, -150) }, new[] { Position(Cards, 0), Position(Cards, 1) });
@@ -195,7 +195,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job8_ATeamIsSentToAJobSpotAndPaid() {
+    public void ATeamIsSentToAJobSpotAndPaid() {
         Hire(1);
         TaskForceData team = FirstTeam(Taskforces.employees.ToArray());
         Do("wait 10");
@@ -228,7 +228,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job9_RewardsPayPassesOverThePassScoreTimesTheMultiplier() {
+    public void RewardsPayPassesOverThePassScoreTimesTheMultiplier() {
         // The Office job asks for schizophrenia and fears depression; the first difficulty row
         // sets the pass score to 1, so 3 + 3 - 1 = 5 passes are 4 over it.
         TaskForceData team = FirstTeam(Member(3, new[] { "Szkizofrén", "Nagyon szkizofrén", "OCD-s" }, new[] { "Depressziós", "Boreout" }));
@@ -243,7 +243,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job10_DifficultyStepsThroughItsRowsAndStaysAtTheLast() {
+    public void DifficultyStepsThroughItsRowsAndStaysAtTheLast() {
         var difficulty = Get<DifficultyManager>("Managers/DifficultyManager");
         var steps = new List<(int, int)>();
         foreach (string wait in new[] { "0.1", "399.8", "0.2", "500", "500", "500", "1000" }) {
@@ -255,7 +255,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job11_ShopSellsUpgradesAndTheWin() {
+    public void ShopSellsUpgradesAndTheWin() {
         Do("click GameMenu/ShopButton");
         Assert.Equal(new[] { Huf(5000000), Huf(200000), Huf(150000) }, new[] { "Win", "Inflation", "Marketing" }.Select(b => Text("GameMenu/Shop/" + b + "/Price")));
         Player.Money = 100000000;
@@ -281,7 +281,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job11_WinNeedsItsPriceAndDefeatReturnsToTheMainMenu() {
+    public void WinNeedsItsPriceAndDefeatReturnsToTheMainMenu() {
         Player.Money = 4999999;
         Do("click GameMenu/ShopButton", "click GameMenu/Shop/Win");
         Assert.Equal("Game", Engine.sceneName);
@@ -290,7 +290,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job12_MoneyShowsInHungarianGroupingWithItsSounds() {
+    public void MoneyShowsInHungarianGroupingWithItsSounds() {
         Player.Money += 1000;
         Assert.Equal("1\u00a0001\u00a0000", Text("GameMenu/Money"));
         Player.Money -= 0;
@@ -299,7 +299,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job13_MusicButtonMutesAndUnmutes() {
+    public void MusicButtonMutesAndUnmutes() {
         Do("click GameMenu/MusicButton");
         Assert.Equal(0, Get<AudioSource>("Managers/Music").volume);
         Do("click GameMenu/MusicButton");
@@ -307,7 +307,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job14_CarsDriveFromPlaceToPlace() {
+    public void CarsDriveFromPlaceToPlace() {
         var places = Enumerable.Range(0, 4).Select(i => At("Cars/Place" + i).transform.position).ToList();
         var reached = new HashSet<(string, Vector3)>();
         for (int frame = 0; frame < 3000; frame++) {
@@ -324,7 +324,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void Job15_KeyOneLogsTheFirstTeam() {
+    public void KeyOneLogsTheFirstTeam() {
         Hire(1);
         Do("click GameMenu/TaskforcesButton", "drag GameMenu/Taskforces/Employees/0 GameMenu/Taskforces/Team0/Placeholder", "press Alpha1");
         ContenderData member = Taskforces.taskForces[0].employees[0];

@@ -6,7 +6,7 @@ using Xunit;
 public class StartTests : Play
 {
     [Fact]
-    public void Job1_StartupDownloadsTheWordListsThenOpensTheMainMenu() {
+    public void StartupDownloadsTheWordListsThenOpensTheMainMenu() {
         foreach (string name in new[] { "f_firstnames.txt", "m_firstnames.txt", "lastnames.txt", "domains.txt" }) {
             Assert.Equal(File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "content", name)), File.ReadAllText(Path.Combine(Application.persistentDataPath, name)));
         }
@@ -22,7 +22,7 @@ public class StartTests : Play
     }
 
     [Fact]
-    public void Job2_PlayOpensTheGameAndQuitEndsTheProgram() {
+    public void PlayOpensTheGameAndQuitEndsTheProgram() {
         bool quit = false;
         Application.quitting += () => quit = true;
         Do("click MainMenu/Quit");
